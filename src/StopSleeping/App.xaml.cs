@@ -322,8 +322,8 @@ namespace StopSleeping
 
         private void Tray_Startup_Click(object sender, RoutedEventArgs e)
         {
-            bool fDel = (sender as MenuItem)!.IsChecked;
-            App.StartupShortcut(!fDel);
+            bool fCreate = (sender as MenuItem)!.IsChecked;
+            App.StartupShortcut(!fCreate);
         }
 
         private void Tray_Exit_Click(object sender, RoutedEventArgs e)
