@@ -18,7 +18,7 @@ namespace ControlLibrary
         }
 
         // owned by owner, placed on VersionInfo.Field, modal
-        public bool? Show3(IntPtr owner)
+        public bool? ShowDialog(IntPtr owner)
         {
             new WindowInteropHelper(this).Owner = owner;
             Left = _info.Field.Left;

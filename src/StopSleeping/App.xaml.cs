@@ -20,7 +20,7 @@ namespace StopSleeping
         public static bool StoreApp { get; private set; } = false;
         public static string WorkPath { get; private set; } = string.Empty;
         public static VersionInfo VerInfo { get; private set; } = new VersionInfo(Assembly.GetExecutingAssembly());
-        public const string _moduleIcon = "pack://application:,,,/Resources/StopSleeping.ico";
+        public const string ModuleIconUri = "pack://application:,,,/Resources/StopSleeping.ico";
         public static string StartupFile { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Startup), "StopSleeping.lnk"); } }
         public static string ModuleIcon { get { return Path.Combine(WorkPath, "StopSleeping.ico"); } }
 
@@ -67,7 +67,7 @@ namespace StopSleeping
 
             if (StoreApp)
             {
-                _ = CopyModuleIcon(ModuleIcon, _moduleIcon, false);
+                _ = CopyModuleIcon(ModuleIcon, ModuleIconUri, false);
             }
 
             Settings.Default.LoadSetting();
@@ -143,11 +143,11 @@ namespace StopSleeping
             VerInfo.Title = StopSleeping.Properties.Resources.Title + " Version " + VerInfo.VersionStr;
             VerInfo.VectorUrl = $@"https://www.vector.co.jp/soft/winnt/util/se525408.html";
             VerInfo.Copyright = $@"Copyright 2023-2026.";
-            VerInfo.IconImage = new BitmapImage(new Uri(_moduleIcon));
+            VerInfo.IconImage = new BitmapImage(new Uri(ModuleIconUri));
             VerInfo.Field = ps;
 
             AboutDialog about = new AboutDialog(VerInfo);
-            _ = about.Show3(hwnd);
+            _ = about.ShowDialog(hwnd);
         }
     }
 
@@ -155,7 +155,7 @@ namespace StopSleeping
     {
         private bool _version;
         private IntPtr Handle => new WindowInteropHelper(this).Handle;
-        private ColorTheme _Theme = new ColorTheme();
+        private ColorTheme _theme = new ColorTheme();
         private NotifyIconMsg.NotifyIconEx? _notify = null;
         private System.Windows.Threading.DispatcherTimer _timer = new System.Windows.Threading.DispatcherTimer();
 
@@ -176,7 +176,7 @@ namespace StopSleeping
                 _timer.Start();
             }
 
-            _notify = new NotifyIconMsg.NotifyIconEx(new Uri(App._moduleIcon), Title, TrayMenu());
+            _notify = new NotifyIconMsg.NotifyIconEx(new Uri(App.ModuleIconUri), Title, TrayMenu());
         }
 
         private ContextMenu TrayMenu()
@@ -231,7 +231,7 @@ namespace StopSleeping
 
         private void MainWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            _Theme.Setup(null, fWin: false, fUWP: true, fTray: false);
+            _theme.Setup(null, fWin: false, fUWP: true, fTray: false);
 
             IntPtr hwnd = new WindowInteropHelper(this).Handle;
             HwndSource.FromHwnd(hwnd)?.AddHook(WndProc);
@@ -239,7 +239,7 @@ namespace StopSleeping
 
         private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
-            if (_Theme.CheckTheme(this, msg, lParam, fTray: false))
+            if (_theme.CheckTheme(this, msg, lParam, fTray: false))
             {
                 _notify!.ContextMenu = TrayMenu();
                 handled = true;
