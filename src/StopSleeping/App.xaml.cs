@@ -39,9 +39,8 @@ namespace StopSleeping
 
             string culName = string.Empty;
             int sleep = -1, saver = -1;
-            string udata;
 
-            foreach (string cmd in ArgumentSplit(e.Args, ArgsURL, out udata))
+            foreach (string cmd in ArgumentSplit(e.Args, ArgsURL, out _))
             {
                 switch (cmd.ToLower())
                 {
@@ -141,8 +140,8 @@ namespace StopSleeping
             double top = rc.Top + rc.Height / scale - height;
             Rect ps = new Rect(left, top, width, height);
             VerInfo.Title = StopSleeping.Properties.Resources.Title + " Version " + VerInfo.VersionStr;
-            VerInfo.VectorUrl = $@"https://www.vector.co.jp/soft/winnt/util/se525408.html";
-            VerInfo.Copyright = $@"Copyright 2023-2026.";
+            VerInfo.VectorUrl = "https://www.vector.co.jp/soft/winnt/util/se525408.html";
+            VerInfo.Copyright = "Copyright 2023-2026.";
             VerInfo.IconImage = new BitmapImage(new Uri(ModuleIconUri));
             VerInfo.Field = ps;
 
@@ -233,8 +232,7 @@ namespace StopSleeping
         {
             _theme.Setup(null, fWin: false, fUWP: true, fTray: false);
 
-            IntPtr hwnd = new WindowInteropHelper(this).Handle;
-            HwndSource.FromHwnd(hwnd)?.AddHook(WndProc);
+            HwndSource.FromHwnd(Handle)?.AddHook(WndProc);
         }
 
         private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
@@ -299,16 +297,14 @@ namespace StopSleeping
 
         private void Tray_Sleep_Click(object sender, RoutedEventArgs e)
         {
-            Settings setting = Settings.Default;
-            setting.Sleep = !setting.Sleep;
+            Settings.Default.Sleep = !Settings.Default.Sleep;
 
             Suppresses.Saver(Settings.Default.Sleep);
         }
 
         private void Tray_Saver_Click(object sender, RoutedEventArgs e)
         {
-            Settings setting = Settings.Default;
-            setting.Saver = !setting.Saver;
+            Settings.Default.Saver = !Settings.Default.Saver;
 
             if (Settings.Default.Saver)
             {
